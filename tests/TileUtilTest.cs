@@ -23,7 +23,7 @@ public class TileUtilTest
         var first = tile.Notifications[0].Content.OuterXml;
         Assert.Contains(string.Format("【1位】{0:MM/dd}", start.AddDays(-1)), first);
         Assert.Contains("【3】", first);
-        Assert.DoesNotContain("Square", tile.Notifications[3].Content.OuterXml);
+        Assert.DoesNotContain("Square", tile.Notifications[1].Content.OuterXml);
         Assert.True(ApplicationConfig.Current.LivetileLastUpdate >= start);
     }
 

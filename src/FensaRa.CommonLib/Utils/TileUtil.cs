@@ -195,13 +195,13 @@ namespace FensaRa.CommonLib.Utils
                         }
                         break;
                 }
-                notificationList.Add(cell);
                 rank++;
                 if (rank >= 3)
                 {
                     break;
                 }
             }
+            notificationList.Add(cell);
             return notificationList;
         }
     }
