@@ -2,13 +2,6 @@
 using System.Collections.Generic;
 using System.Xml;
 
-namespace Windows.ApplicationModel
-{
-    internal class Package
-    {
-    }
-}
-
 namespace Windows.UI.Notifications
 {
     public class TileNotification

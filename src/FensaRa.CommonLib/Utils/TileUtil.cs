@@ -6,7 +6,6 @@ using FensaRa.DataModel;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Windows.ApplicationModel;
 using Windows.UI.Notifications;
 
 namespace FensaRa.CommonLib.Utils
