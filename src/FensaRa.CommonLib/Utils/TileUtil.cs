@@ -55,8 +55,7 @@ namespace FensaRa.CommonLib.Utils
             {
                 try
                 {
-                    var day = lastUpdate.Value;
-                    day = day.AddDays(-i);
+                    var day = lastUpdate.Value.AddDays(-i);
                     var daystr = day.ToString("yyyyMMdd") + "000000";
                     var result = await caller.LoadRanking(RankingTermType.DAILY, RankingGenreType.TOTAL, TargetProductType.MUSIC, 0, 5, daystr);
                     rankingList = new List<RankingInfo>(result);
